@@ -1,0 +1,34 @@
+-- The category master table and this screen's rows for the framework
+CREATE TABLE CATRTBM (CAT_CODE TEXT PRIMARY KEY, CAT_NAME01 TEXT, ZADD_DATE DATETIME, ZADD_USER TEXT, ZCHG_DATE DATETIME,
+	ZCHG_USER TEXT, ZSECURITY_CODE1 TEXT, ZSECURITY_CODE2 TEXT, ZSECURITY_CODE3 TEXT, ZSECURITY_CODE4 TEXT,
+	ZSECURITY_CODE5 TEXT, ZSECURITY_CODE6 TEXT, ZSECURITY_RIGHT INTEGER);
+
+INSERT INTO ZZCAPTION VALUES
+	('UID02104A', 'lbl_CAT_CODE', 'Category code'),
+	('UID02104A', 'lbl_CAT_NAME01', 'Category name'),
+	('UID02104A', 'lbl_ZZLOOKUP_ANY_COLUMN', 'Any column'),
+	('UID02104A', 'lbl_USECURITY_CODE1', 'Security code 1'),
+	('UID02104A', 'lbl_USECURITY_CODE2', 'Security code 2'),
+	('UID02104A', 'lbl_USECURITY_CODE3', 'Security code 3'),
+	('UID02104A', 'lbl_USECURITY_CODE4', 'Security code 4'),
+	('UID02104A', 'lbl_USECURITY_CODE5', 'Security code 5'),
+	('UID02104A', 'lbl_USECURITY_CODE6', 'Security code 6'),
+	('UID02104A', 'lbl_USECURITY_RIGHT', 'Security right'),
+	('UID02104A', 'lbl_USTAGE_CODE', 'Stage'),
+	('UID02104A', 'lbl_UZADD_DATE', 'Added on'),
+	('UID02104A', 'lbl_UZADD_USER', 'Added by'),
+	('UID02104A', 'lbl_UZCHG_DATE', 'Changed on'),
+	('UID02104A', 'lbl_UZCHG_USER', 'Changed by'),
+	('UID02104A', 'lbl_UXDIR_CODE', 'Directory'),
+	('UID02104A', 'lbl_XUID_CODE', 'Screen');
+
+INSERT INTO ZZSQL VALUES ('QID02104A', 'CATRTBM', 'CAT_CODE;CAT_NAME01');
+
+-- The plainest sign-on for the start: live block ADMIN, logon ADMIN, with every right on this screen
+INSERT INTO ZZLIVE VALUES ('ADMIN', 'ADMIN', 'EN');
+INSERT INTO ZZDOCSRIGHT VALUES
+	('UID02104A', 'ADMIN', 'ACCESS'),
+	('UID02104A', 'ADMIN', 'ADDNEW'),
+	('UID02104A', 'ADMIN', 'UPDATE'),
+	('UID02104A', 'ADMIN', 'DELETE'),
+	('UID02104A', 'ADMIN', 'SECURITY_CODE');
