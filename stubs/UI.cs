@@ -369,7 +369,7 @@ namespace Ixlelin.Framework.UI
 
 		public void Render(HtmlTextWriter objTextWriter)
 		{
-			objTextWriter.Write("<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>" + UID_CODE + "</title></head><body><form method=\"post\">"
+			objTextWriter.Write("<!DOCTYPE html><html><head><meta charset=\"utf-8\"><title>" + UID_CODE + "</title></head><body><form method=\"post\" action=\"?\">"
 				+ "<script>function ZZPost(a,s,o){var f=document.forms[0];f.ZZEventArgs.value=a;f.ZZEventStatus.value=s;f.ZZEventOpts.value=o;f.submit();}</script>");
 			WindowsStatus["IsPostBack"] = "YES";
 			foreach (KeyValuePair<string, string> oStatus in WindowsStatus) Hidden(objTextWriter, oStatus.Key, oStatus.Key.StartsWith("ZZEvent") ? "" : oStatus.Value);
