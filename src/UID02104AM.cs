@@ -106,7 +106,7 @@ namespace Ixlelin.UserPanel
 			oZZQLite.Make();
 		    QueryRows oQueryRows = new QueryRows(Trans);
 		    oQueryRows.CommandText = oZZQLite.SQLStatement;
-			oQueryRows.Top = 10;
+			oQueryRows.Top = objEventArgs.Top+1;
 			oQueryRows.Open();
 			Wxf oWxf = new Wxf();
 			oWxf.XDeclareStart();
@@ -276,7 +276,6 @@ namespace Ixlelin.UserPanel
 			else
 			{
 				CATRTBMEntity objCATRTBMEntity = objDataContainer[0];
-				Dot.StreamObject.ZZTrace.IXLELIN_DEBUG_LOG = true;
 				{
 					_Entity.CAT_CODE = objCATRTBMEntity.CAT_CODE;
 					_Entity.CAT_NAME01 = objCATRTBMEntity.CAT_NAME01;

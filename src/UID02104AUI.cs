@@ -382,7 +382,7 @@ namespace Ixlelin.UserPanel
                 ZZTrace.Error(ZFILE_NAME, oEx);
 
                 try { Trans.RollBack(); }
-                catch (Exception) { }
+                catch (Exception oRollEx) { ZZTrace.Error(ZFILE_NAME, oRollEx); }
             }
             finally
             {

@@ -157,6 +157,7 @@ namespace Ixlelin.Tests
 			Category("A", "Art");
 			Category("B", "Books");
 			Category("C", "Cooking books");
+			for (int i = 0; i < 11; i++) Category("D" + i, "Item");
 			XEventArgs oArgs = new XEventArgs { Top = 9 };
 			oArgs.Data["T1"] = "CATRTBM.CAT_NAME01";
 			oArgs.Data["V1"] = "book";
@@ -166,6 +167,8 @@ namespace Ixlelin.Tests
 			Spliter oSpliter = new Spliter(oRows.Rows[1]["PK_DATA"]) { DecodeBase64 = true };
 			oSpliter.Split();
 			Assert.Equal("C", oSpliter["CAT_CODE"]);
+			oArgs = new XEventArgs { Top = 11 };
+			Assert.Equal(12, Logic().Search(oArgs, Entity("")).Wxf.Rows.Count);
 		}
 	}
 }
