@@ -409,8 +409,6 @@ namespace Ixlelin.UserPanel
             _UID02104AV.OnInit(objHttpContext);
 
             base.DbName = _UID02104AV.DbName;
-
-            base.DbName = _UID02104AV.DbName;
             base.ZZEventArgs = _UID02104AV.ZZEventArgs;
 
             base.ZZVIEW_STATUS_CODE = _UID02104AV.ZZVIEW_STATUS_CODE;
