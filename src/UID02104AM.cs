@@ -208,8 +208,8 @@ namespace Ixlelin.UserPanel
 					objRetrieveEntity.OrderBy("CAT_CODE", isORDER_BY_ASC);
 					break;
 				case "LOOKUP":
-					ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_COLUMN_NAME...[" + objEventArgs.Data["LOOKUP_COLUMN_NAME"], new object[0]);
-					ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_DATA...[" + objEventArgs.Data["LOOKUP_DATA"], new object[0]);
+					ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_COLUMN_NAME...[" + objEventArgs.Data["LOOKUP_COLUMN_NAME"]);
+					ZZTrace.Debug(ZFILE_NAME, "...LOOKUP_DATA...[" + objEventArgs.Data["LOOKUP_DATA"]);
 					string strLOOKUP_COLUMN_NAME = objEventArgs.Data["LOOKUP_COLUMN_NAME"];
 					string strLOOKUP_DATA = objEventArgs.Data["LOOKUP_DATA"];
 
@@ -244,7 +244,7 @@ namespace Ixlelin.UserPanel
 			_DataPermission.AccessCondition(objCondition);
 
 			List<CATRTBMEntity> objDataContainer = this.Trans.RetrieveEntitys<CATRTBMEntity>(objRetrieveEntity);
-			ZZTrace.Debug(ZFILE_NAME, "...123456...["+objDataContainer.Count, new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, "...123456...["+objDataContainer.Count);
 			if(objDataContainer.Count == 0 && objEventArgs.UDEF_CODE == "NEXT")
 			{
 				_Entity.Exceptions.Add(new LogisticException("CAT_CODE", "DataEOF", "DataEOF"));
