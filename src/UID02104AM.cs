@@ -13,7 +13,6 @@ namespace Ixlelin.UserPanel
 		private const string ZFILE_NAME = "UID02104AM";
 		private const string IXLELIN_EDITION = "MIN";
 		private CriteriaRetrieve objRetrieveEntity;
-		private List<EntityObject> objEntityContainer;
 		private Condition objCondition;
 		private ZZDefault objDefault = new ZZDefault();
 		private ZZDataPermission _DataPermission = new ZZDataPermission();
