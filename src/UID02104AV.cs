@@ -282,18 +282,18 @@ namespace Ixlelin.UserPanel
 			objZZCDF.Process();
 			// Each user-defined field becomes a control by CDF_TP_CODE: D date, L check box, N
 			// number, anything else text.
-			foreach (VContexts value in objZZCDF.ZZCDFS) 
+			foreach (VContexts objCDF in objZZCDF.ZZCDFS) 
 			{
 				AComponent objWebControl;
-				if (value.getValue("CDF_TP_CODE") == "D") 
+				if (objCDF.getValue("CDF_TP_CODE") == "D") 
 				{
 					objWebControl = new WebDateBox();
 				}
-				else if (value.getValue("CDF_TP_CODE") == "L") 
+				else if (objCDF.getValue("CDF_TP_CODE") == "L") 
 				{
 					objWebControl = new WebCheckBox();
 				}
-				else if (value.getValue("CDF_TP_CODE") == "N") 
+				else if (objCDF.getValue("CDF_TP_CODE") == "N") 
 				{
 					objWebControl = new WebFloatBox();
 				}
@@ -301,28 +301,28 @@ namespace Ixlelin.UserPanel
 				{
 					objWebControl = new WebTextBox();
 				}
-				objWebControl.Name = "Txt_CDF_" + value.getValue("CDF_CODE") ;
-				objWebControl.Length =  value.getInteger("CDF_LENGTH") ;
+				objWebControl.Name = "Txt_CDF_" + objCDF.getValue("CDF_CODE") ;
+				objWebControl.Length =  objCDF.getInteger("CDF_LENGTH") ;
 				objWebControl.Height = 1 ;
-				objWebControl.Decimal_Point = value.getInteger("DECIMAL_POINT") ;
-				objWebControl.STATUS_CODE = value.getValue("STATUS_CODE") ;
+				objWebControl.Decimal_Point = objCDF.getInteger("DECIMAL_POINT") ;
+				objWebControl.STATUS_CODE = objCDF.getValue("STATUS_CODE") ;
 				// A field is compulsory exactly when its column is not nullable.
-				objWebControl.Compulsory = !value.getBoolean("COLUMN_NULLABLE") ;
+				objWebControl.Compulsory = !objCDF.getBoolean("COLUMN_NULLABLE") ;
 				// A LABEL_ID takes precedence so the caption follows the logon language; without
 				// it the stored CDF_NAME01 is shown.
-				if (value.getValue("LABEL_ID") != "") 
+				if (objCDF.getValue("LABEL_ID") != "") 
 				{
-					objWebControl.Caption = _Captions.Caption(UID_CODE , value.getValue("LABEL_ID") );
+					objWebControl.Caption = _Captions.Caption(UID_CODE , objCDF.getValue("LABEL_ID") );
 				}
 				else 
 				{
-					objWebControl.Caption = value.getValue("CDF_NAME01") ;
+					objWebControl.Caption = objCDF.getValue("CDF_NAME01") ;
 				}
 				objWebControl.COLSPAN = 1 ;
 				objWebControl.ROWSPAN = 1 ;
 				// ORDINAL places the field among the fixed controls, whose indexes are 102000 and
 				// 103000.
-				objWebControl.Index = value.getInteger("ORDINAL") ;
+				objWebControl.Index = objCDF.getInteger("ORDINAL") ;
 				objWebControl.NEW_LINE = true ;
 				objWebControl.NEW_CELL = true ;
 				objWebControl.LINE_REVEAL = false ;
